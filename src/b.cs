@@ -441,7 +441,7 @@ internal sealed class DataTableExporter
 				if (c.DataType == typeof(DateTime))
 		{
 			DateTime dt = (DateTime)r[c.ColumnName];
-			str = String.Format(@"new Date({0},{1},{2},{3},{4},{5})", dt.ToString("yyyy"), dt.ToString("MM"), dt.ToString("dd"), dt.ToString("hh"), dt.ToString("mm"), dt.ToString("ss"));
+			str = String.Format(@"new Date({0},{1},{2},{3},{4},{5})", dt.ToString("yyyy"), dt.ToString("MM"), dt.ToString("dd"), dt.ToString("HH"), dt.ToString("mm"), dt.ToString("ss"));
 		}
 		else
 		{
