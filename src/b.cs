@@ -150,7 +150,10 @@ internal sealed class RecordStore
 			string lvValue = LookupString(paModule, paPropertyName, string.Empty);
 			if (String.IsNullOrEmpty(lvValue) == false)
 			{
-				int.TryParse(lvValue, out lvRetVal);
+				if (!int.TryParse(lvValue, out lvRetVal))
+				{
+					lvRetVal = paDefaultValue;
+				}
 			}
 		}
 		catch
@@ -188,7 +191,10 @@ internal sealed class RecordStore
 			string lvValue = LookupString(paModule, paPropertyName, string.Empty);
 			if (String.IsNullOrEmpty(lvValue) == false)
 			{
-				decimal.TryParse(lvValue, out lvRetVal);
+				if (!decimal.TryParse(lvValue, out lvRetVal))
+				{
+					lvRetVal = paDefaultValue;
+				}
 			}
 		}
 		catch
@@ -421,7 +427,13 @@ internal sealed class DataTableExporter
 	private string GetStr(DataRow r, DataColumn c)
 	{
 		string str = string.Empty;
-		if (c.DataType == typeof(int))
+		if (r.IsNull(c))
+		{
+			// A null value of any type is written as an empty field.
+			str = string.Empty;
+		}
+		else
+			if (c.DataType == typeof(int))
 		{
 			str = r[c.ColumnName].ToString();
 		}
@@ -445,10 +457,10 @@ internal sealed class DataTableExporter
 		}
 		else
 		{
-			// Embedded quotes are doubled to stay inside the quoted field. The line break is
-			// replaced with "~~" so each row stays on one line.
+			// Embedded quotes are doubled to stay inside the quoted field. Each line break
+			// (CR LF, a lone LF or a lone CR) is replaced with "~~" so each row stays on one line.
 			str = r[c.ColumnName].ToString().Replace("\"", "\"\"");
-			str = str.Replace(Environment.NewLine, "~~");
+			str = str.Replace("\r\n", "~~").Replace("\n", "~~").Replace("\r", "~~");
 		}
 
 		return str;
