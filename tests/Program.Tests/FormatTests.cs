@@ -13,7 +13,7 @@ using Xunit;
 public class FormatTests
 {
 	[Fact]
-	public void DataTableExporterQuotesFieldsInvariantlyWithMidnightAsZeroHour()
+	public void DataTableExporterQuotesFieldsInvariantlyWithMidnightAsZeroHourAndNullsAsEmptyFields()
 	{
 		DataTable table = new DataTable();
 		table.Columns.Add("Id", typeof(int));
@@ -21,6 +21,7 @@ public class FormatTests
 		table.Columns.Add("Amount", typeof(decimal));
 		table.Columns.Add("Date", typeof(DateTime));
 		table.Rows.Add(7, "Say \"hi\"" + Environment.NewLine + "Dvořák", 1234.5m, new DateTime(2026, 3, 9, 0, 5, 0));
+		table.Rows.Add(8, null, null, null);
 		string file = Path.GetTempFileName();
 		CultureInfo culture = Thread.CurrentThread.CurrentCulture;
 		Thread.CurrentThread.CurrentCulture = new CultureInfo("cs-CZ");
@@ -34,7 +35,7 @@ public class FormatTests
 		}
 
 		string[] lines = File.ReadAllLines(file, Encoding.GetEncoding(1250));
-		Assert.Equal(new[] { "\"Id\",\"Text\",\"Amount\",\"Date\",", "\"7\",\"Say \"\"hi\"\"~~Dvořák\",\"1234.5\",\"new Date(2026,03,09,00,05,00)\"," }, lines);
+		Assert.Equal(new[] { "\"Id\",\"Text\",\"Amount\",\"Date\",", "\"7\",\"Say \"\"hi\"\"~~Dvořák\",\"1234.5\",\"new Date(2026,03,09,00,05,00)\",", "\"8\",\"\",\"\",\"\"," }, lines);
 	}
 
 	[Fact]
