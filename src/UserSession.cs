@@ -130,7 +130,7 @@ internal sealed class UserSession
     /// <summary>
     /// Aktuální M4 uživatel
     /// </summary>
-    public MonS3APIDataProgram DataProgram2()
+    public MonS3APIDataProgram DataProgram()
     {
         return this.dataProgram;
     }
@@ -141,14 +141,14 @@ internal sealed class UserSession
     {
         this.dataProgram = value;
     }
-    public string ProfileLabel2()
+    public string ProfileLabel()
     {
         return this.profileLabel;
     }
     /// <summary>
     /// Seznan práv
     /// </summary>
-    public Dictionary<string, string> UserRights2()
+    public Dictionary<string, string> UserRights()
     {
         // Returns the live dictionary, not a copy, so callers that change it also change later
         // Resolve results. It is null until LoadUserRights has run.
@@ -164,7 +164,7 @@ internal sealed class UserSession
     /// <summary>
     /// Konfigace uživatele
     /// </summary>
-    public string ConfigName2()
+    public string ConfigName()
     {
         return this.configName;
     }
@@ -178,7 +178,7 @@ internal sealed class UserSession
     /// <summary>
     /// Jméno uživatele
     /// </summary>
-    public string UserName2()
+    public string UserName()
     {
         return this.userName;
     }
@@ -192,7 +192,7 @@ internal sealed class UserSession
     /// <summary>
     /// ID užvatele
     /// </summary>
-    public int UserId2()
+    public int UserId()
     {
         return this.userId;
     }
@@ -206,7 +206,7 @@ internal sealed class UserSession
     /// <summary>
     /// Poznámka uživatele
     /// </summary>
-    public string Note2()
+    public string Note()
     {
         return this.note;
     }
@@ -220,7 +220,7 @@ internal sealed class UserSession
     /// <summary>
     /// Oprávnění do interního obchodu
     /// </summary>
-    public S3AccessRightsStatus AccessRight012()
+    public S3AccessRightsStatus AccessRight01()
     {
         return this.accessRight01;
     }
@@ -234,7 +234,7 @@ internal sealed class UserSession
     /// <summary>
     /// Oprávnění do registru pohledávek
     /// </summary>
-    public S3AccessRightsStatus AccessRight022()
+    public S3AccessRightsStatus AccessRight02()
     {
         return this.accessRight02;
     }
@@ -248,7 +248,7 @@ internal sealed class UserSession
     /// <summary>
     /// Oprávnění ke knize obhradní
     /// </summary>
-    public S3AccessRightsStatus AccessRight032()
+    public S3AccessRightsStatus AccessRight03()
     {
         return this.accessRight03;
     }
@@ -262,7 +262,7 @@ internal sealed class UserSession
     /// <summary>
     /// Oprávnění k výpis obchodu.
     /// </summary>
-    public S3AccessRightsStatus AccessRight042()
+    public S3AccessRightsStatus AccessRight04()
     {
         return this.accessRight04;
     }
@@ -276,7 +276,7 @@ internal sealed class UserSession
     /// <summary>
     /// Oprávnění ke změne typu platby při platbě
     /// </summary>
-    public bool Flag012()
+    public bool Flag01()
     {
         return this.flag01;
     }
@@ -290,7 +290,7 @@ internal sealed class UserSession
     /// <summary>
     /// Oprávnění NLS
     /// </summary>
-    public bool Flag022()
+    public bool Flag02()
     {
         return this.flag02;
     }
@@ -304,7 +304,7 @@ internal sealed class UserSession
     /// <summary>
     /// Oprávnění k tisku tržby
     /// </summary>
-    public bool Flag032()
+    public bool Flag03()
     {
         return this.flag03;
     }
@@ -318,7 +318,7 @@ internal sealed class UserSession
     /// <summary>
     /// Oprávnění k odložení účtenky
     /// </summary>
-    public S3AccessRightsStatus AccessRight052()
+    public S3AccessRightsStatus AccessRight05()
     {
         return this.accessRight05;
     }
@@ -332,7 +332,7 @@ internal sealed class UserSession
     /// <summary>
     /// Oprávnění k zvolení ceny v pokladně
     /// </summary>
-    public bool Flag042()
+    public bool Flag04()
     {
         return this.flag04;
     }
@@ -346,7 +346,7 @@ internal sealed class UserSession
     /// <summary>
     /// Oprávnění k ovlivňovaní zůstatku na hotovosti
     /// </summary>
-    public S3AccessRightsStatus AccessRight062()
+    public S3AccessRightsStatus AccessRight06()
     {
         return this.accessRight06;
     }
@@ -360,7 +360,7 @@ internal sealed class UserSession
     /// <summary>
     /// Omprávnění k Tisku hlášení
     /// </summary>
-    public S3AccessRightsStatus AccessRight072()
+    public S3AccessRightsStatus AccessRight07()
     {
         return this.accessRight07;
     }
@@ -374,7 +374,7 @@ internal sealed class UserSession
     /// <summary>
     /// Oprávnění zobrazení Tržeb v pokldně
     /// </summary>
-    public S3AccessRightsStatus AccessRight082()
+    public S3AccessRightsStatus AccessRight08()
     {
         return this.accessRight08;
     }
@@ -388,7 +388,7 @@ internal sealed class UserSession
     /// <summary>
     /// Oprávnění zobrazení Pohledávek v pokldně
     /// </summary>
-    public S3AccessRightsStatus AccessRight092()
+    public S3AccessRightsStatus AccessRight09()
     {
         return this.accessRight09;
     }
@@ -402,7 +402,7 @@ internal sealed class UserSession
     /// <summary>
     /// Přístupové oprávnění k Příjmovým pokladnám
     /// </summary>
-    public S3AccessRightsStatus AccessRight102()
+    public S3AccessRightsStatus AccessRight10()
     {
         return this.accessRight10;
     }
@@ -416,7 +416,7 @@ internal sealed class UserSession
     /// <summary>
     /// Přístupové oprávnění k Výdejovým pokladnám
     /// </summary>
-    public S3AccessRightsStatus AccessRight112()
+    public S3AccessRightsStatus AccessRight11()
     {
         return this.accessRight11;
     }
@@ -430,7 +430,7 @@ internal sealed class UserSession
     /// <summary>
     /// Přístupové oprávnění k Cenikům
     /// </summary>
-    public S3AccessRightsStatus AccessRight122()
+    public S3AccessRightsStatus AccessRight12()
     {
         return this.accessRight12;
     }
@@ -444,7 +444,7 @@ internal sealed class UserSession
     /// <summary>
     /// Přístupové oprávnění k Typům skupinovaných výkazů
     /// </summary>
-    public S3AccessRightsStatus AccessRight132()
+    public S3AccessRightsStatus AccessRight13()
     {
         return this.accessRight13;
     }
@@ -458,7 +458,7 @@ internal sealed class UserSession
     /// <summary>
     /// Přístupové oprávnění k Typům výkazů
     /// </summary>
-    public S3AccessRightsStatus AccessRight142()
+    public S3AccessRightsStatus AccessRight14()
     {
         return this.accessRight14;
     }
@@ -472,7 +472,7 @@ internal sealed class UserSession
     /// <summary>
     /// Přístupové oprávnění k Univerzání zucteňkovací metodě
     /// </summary>
-    public S3AccessRightsStatus AccessRight152()
+    public S3AccessRightsStatus AccessRight15()
     {
         return this.accessRight15;
     }
@@ -486,7 +486,7 @@ internal sealed class UserSession
     /// <summary>
     /// Přístupové oprávnění k Změně M4 uživatele
     /// </summary>
-    public S3AccessRightsStatus AccessRight162()
+    public S3AccessRightsStatus AccessRight16()
     {
         return this.accessRight16;
     }
@@ -500,7 +500,7 @@ internal sealed class UserSession
     /// <summary>
     /// Přístupové oprávnění k Odlžení Pohledávek
     /// </summary>
-    public S3AccessRightsStatus AccessRight172()
+    public S3AccessRightsStatus AccessRight17()
     {
         return this.accessRight17;
     }
@@ -514,7 +514,7 @@ internal sealed class UserSession
     /// <summary>
     /// Přístupové oprávnění k Odlžení Závazků
     /// </summary>
-    public S3AccessRightsStatus AccessRight182()
+    public S3AccessRightsStatus AccessRight18()
     {
         return this.accessRight18;
     }
@@ -528,7 +528,7 @@ internal sealed class UserSession
     /// <summary>
     /// Přístupové oprávnění k Výdejkám
     /// </summary>
-    public S3AccessRightsStatus AccessRight192()
+    public S3AccessRightsStatus AccessRight19()
     {
         return this.accessRight19;
     }
@@ -542,7 +542,7 @@ internal sealed class UserSession
     /// <summary>
     /// Přístupové oprávnění k Zamknutí Pokladny
     /// </summary>
-    public S3AccessRightsStatus AccessRight202()
+    public S3AccessRightsStatus AccessRight20()
     {
         return this.accessRight20;
     }
@@ -556,7 +556,7 @@ internal sealed class UserSession
     /// <summary>
     /// Přístupové oprávnění k Rezervačnímu systému
     /// </summary>
-    public S3AccessRightsStatus AccessRight212()
+    public S3AccessRightsStatus AccessRight21()
     {
         return this.accessRight21;
     }
@@ -570,7 +570,7 @@ internal sealed class UserSession
     /// <summary>
     /// Přístupové oprávnění k Pohyblivým cenám
     /// </summary>
-    public S3AccessRightsStatus AccessRight222()
+    public S3AccessRightsStatus AccessRight22()
     {
         return this.accessRight22;
     }
@@ -584,7 +584,7 @@ internal sealed class UserSession
     /// <summary>
     /// Přístupové oprávnění k BackOffice
     /// </summary>
-    public S3AccessRightsStatus AccessRight232()
+    public S3AccessRightsStatus AccessRight23()
     {
         return this.accessRight23;
     }
@@ -598,7 +598,7 @@ internal sealed class UserSession
     /// <summary>
     /// Přístupové oprávnění k redukování přijatých plateb
     /// </summary>
-    public S3AccessRightsStatus AccessRight242()
+    public S3AccessRightsStatus AccessRight24()
     {
         return this.accessRight24;
     }
@@ -612,7 +612,7 @@ internal sealed class UserSession
     /// <summary>
     /// Přístupové oprávnění k Pokadně
     /// </summary>
-    public S3AccessRightsStatus AccessRight252()
+    public S3AccessRightsStatus AccessRight25()
     {
         return this.accessRight25;
     }
@@ -626,7 +626,7 @@ internal sealed class UserSession
     /// <summary>
     /// Přístupové oprávnění k MiniBackOffice
     /// </summary>
-    public S3AccessRightsStatus AccessRight262()
+    public S3AccessRightsStatus AccessRight26()
     {
         return this.accessRight26;
     }
@@ -640,7 +640,7 @@ internal sealed class UserSession
     /// <summary>
     /// Přístupové oprávnění k Vraceným platbám
     /// </summary>
-    public S3AccessRightsStatus AccessRight272()
+    public S3AccessRightsStatus AccessRight27()
     {
         return this.accessRight27;
     }
@@ -654,7 +654,7 @@ internal sealed class UserSession
     /// <summary>
     /// Přístupové oprávnění k Předtisku
     /// </summary>
-    public S3AccessRightsStatus AccessRight282()
+    public S3AccessRightsStatus AccessRight28()
     {
         return this.accessRight28;
     }
@@ -668,7 +668,7 @@ internal sealed class UserSession
     /// <summary>
     /// Přístupové oprávnění ke Skladům
     /// </summary>
-    public S3AccessRightsStatus AccessRight292()
+    public S3AccessRightsStatus AccessRight29()
     {
         return this.accessRight29;
     }
@@ -682,7 +682,7 @@ internal sealed class UserSession
     /// <summary>
     /// Přístupové oprávnění k Inventarizační sadě
     /// </summary>
-    public S3AccessRightsStatus AccessRight302()
+    public S3AccessRightsStatus AccessRight30()
     {
         return this.accessRight30;
     }
@@ -696,7 +696,7 @@ internal sealed class UserSession
     /// <summary>
     /// Přístupové oprávnění k Zákazníkům
     /// </summary>
-    public S3AccessRightsStatus AccessRight312()
+    public S3AccessRightsStatus AccessRight31()
     {
         return this.accessRight31;
     }
@@ -710,7 +710,7 @@ internal sealed class UserSession
     /// <summary>
     /// Přístupové oprávnění k Dodavatelům
     /// </summary>
-    public S3AccessRightsStatus AccessRight322()
+    public S3AccessRightsStatus AccessRight32()
     {
         return this.accessRight32;
     }
@@ -724,7 +724,7 @@ internal sealed class UserSession
     /// <summary>
     /// Přístupové oprávnění k Výběru distribučního/PROFIT centra
     /// </summary>
-    public S3AccessRightsStatus AccessRight332()
+    public S3AccessRightsStatus AccessRight33()
     {
         return this.accessRight33;
     }
@@ -738,7 +738,7 @@ internal sealed class UserSession
     /// <summary>
     /// Přístupové oprávnění k Maloobchodním tiskům
     /// </summary>
-    public S3AccessRightsStatus AccessRight342()
+    public S3AccessRightsStatus AccessRight34()
     {
         return this.accessRight34;
     }
@@ -752,7 +752,7 @@ internal sealed class UserSession
     /// <summary>
     /// Přístupové oprávnění k Skupinám produktů
     /// </summary>
-    public S3AccessRightsStatus AccessRight352()
+    public S3AccessRightsStatus AccessRight35()
     {
         return this.accessRight35;
     }
@@ -766,7 +766,7 @@ internal sealed class UserSession
     /// <summary>
     /// Přístupové oprávnění k Zásbům
     /// </summary>
-    public S3AccessRightsStatus AccessRight362()
+    public S3AccessRightsStatus AccessRight36()
     {
         return this.accessRight36;
     }
@@ -780,7 +780,7 @@ internal sealed class UserSession
     /// <summary>
     /// Přístupové oprávnění k Nákupním cenám
     /// </summary>
-    public S3AccessRightsStatus AccessRight372()
+    public S3AccessRightsStatus AccessRight37()
     {
         return this.accessRight37;
     }
@@ -794,7 +794,7 @@ internal sealed class UserSession
     /// <summary>
     /// Přístupové oprávnění k Tiskárnám
     /// </summary>
-    public S3AccessRightsStatus AccessRight382()
+    public S3AccessRightsStatus AccessRight38()
     {
         return this.accessRight38;
     }
@@ -819,24 +819,24 @@ internal sealed class UserSession
         // and every Resolve call then grants access.
         SetUserRights(new Dictionary<string, string>());
         //Načteme seznam přístupových práv M4 uživatele
-        foreach (MonS3APIUserRight item in DataProgram2().GetUserRights())
+        foreach (MonS3APIUserRight item in DataProgram().GetUserRights())
         {
             //Uložíme pouze jednou
-            if (UserRights2().ContainsKey(item.RightName.ToLower()))
+            if (UserRights().ContainsKey(item.RightName.ToLower()))
             {
                 continue;
             }
             // Keys are stored lowercased and every lookup lowercases its name, so right names
             // match regardless of letter case. When the interface returns the same name twice,
             // even in a different case, the first value wins and later ones are dropped.
-            UserRights2().Add(item.RightName.ToLower(), item.RightValue);
+            UserRights().Add(item.RightName.ToLower(), item.RightValue);
         }
         // The rights dictionary is filled before this point because every ResolveAccessRight and
         // ResolveFlag call below reads it, including its Count.
-        SetConfigName(DataProgram2().GetUserInfo().ConfigName);
-        SetUserName(DataProgram2().GetUserInfo().Jmeno);
-        SetUserId(DataProgram2().GetUserInfo().ID);
-        SetNote(DataProgram2().GetUserInfo().Poznamka);
+        SetConfigName(DataProgram().GetUserInfo().ConfigName);
+        SetUserName(DataProgram().GetUserInfo().Jmeno);
+        SetUserId(DataProgram().GetUserInfo().ID);
+        SetNote(DataProgram().GetUserInfo().Poznamka);
         // Each ResolveAccessRight call gives FullAccess when the user has no rights at all, and
         // None when other rights exist but this name is missing.
         SetAccessRight01(ResolveAccessRight("PR_MA_REZERVACE_OPRAVA"));
@@ -846,7 +846,7 @@ internal sealed class UserSession
         SetFlag01(ResolveFlag("PR_TISKMAL"));
         // The dictionary is checked directly here because ResolveFlag returns false for a missing
         // name when other rights exist. This one flag must default to true instead.
-        if (!UserRights2().ContainsKey("PR_XX_PLATBA_CELKEM".ToLower()))
+        if (!UserRights().ContainsKey("PR_XX_PLATBA_CELKEM".ToLower()))
         {
             //Pokud toto právo chybí tak pokládáme oprávnění za true
             SetFlag02(true);
@@ -908,15 +908,15 @@ internal sealed class UserSession
         // None is the result when rights exist but this name is not among them.
         S3AccessRightsStatus rs = S3AccessRightsStatus.None;
         // No rights at all means everything is allowed. An empty list grants FullAccess, not None.
-        if (UserRights2().Count == 0)
+        if (UserRights().Count == 0)
         {
             rs = S3AccessRightsStatus.FullAccess;
         }
-        else if (UserRights2().ContainsKey(rightName.ToLower()))
+        else if (UserRights().ContainsKey(rightName.ToLower()))
         {
             // The stored value is mapped by ConvertAccessRight: "1" gives FullAccess, "0" gives
             // ReadOnly, and anything else gives None.
-            rs = ConvertAccessRight(UserRights2()[rightName.ToLower()]);
+            rs = ConvertAccessRight(UserRights()[rightName.ToLower()]);
         }
         return rs;
     }
@@ -929,14 +929,14 @@ internal sealed class UserSession
         // False is the result when rights exist but this name is missing.
         bool rb = false;
         // Same rule as ResolveAccessRight: with no rights defined, every flag is true.
-        if (UserRights2().Count == 0)
+        if (UserRights().Count == 0)
         {
             rb = true;
         }
-        else if (UserRights2().ContainsKey(rightName.ToLower()))
+        else if (UserRights().ContainsKey(rightName.ToLower()))
         {
             // Only the text "true" in any case gives true, so a stored "1" or "yes" gives false.
-            rb = ConvertFlag(UserRights2()[rightName.ToLower()]);
+            rb = ConvertFlag(UserRights()[rightName.ToLower()]);
         }
         return rb;
     }
@@ -949,9 +949,9 @@ internal sealed class UserSession
         // Returns the stored text unchanged, or an empty string when the name is missing. That
         // includes the case where no rights are defined at all.
         string rs = string.Empty;
-        if (UserRights2().ContainsKey(rightName.ToLower()))
+        if (UserRights().ContainsKey(rightName.ToLower()))
         {
-            rs = UserRights2()[rightName.ToLower()];
+            rs = UserRights()[rightName.ToLower()];
         }
         return rs;
     }

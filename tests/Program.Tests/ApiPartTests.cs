@@ -43,16 +43,16 @@ public class ApiPartTests
 
 		UserSession session = LoadSession(folder, "novak", "secret");
 
-		Assert.Equal("novak", session.UserName2());
-		Assert.Equal("accounting", session.ConfigName2());
+		Assert.Equal("novak", session.UserName());
+		Assert.Equal("accounting", session.ConfigName());
 		// "1" full, "0" read-only, any other value none, a missing name none; the first of a name wins.
-		Assert.Equal(S3AccessRightsStatus.FullAccess, session.AccessRight032());
-		Assert.Equal(S3AccessRightsStatus.ReadOnly, session.AccessRight182());
-		Assert.Equal(S3AccessRightsStatus.None, session.AccessRight322());
-		Assert.Equal(S3AccessRightsStatus.None, session.AccessRight122());
-		Assert.True(session.Flag012());
-		Assert.False(session.Flag022());
-		Assert.False(session.Flag032());
+		Assert.Equal(S3AccessRightsStatus.FullAccess, session.AccessRight03());
+		Assert.Equal(S3AccessRightsStatus.ReadOnly, session.AccessRight18());
+		Assert.Equal(S3AccessRightsStatus.None, session.AccessRight32());
+		Assert.Equal(S3AccessRightsStatus.None, session.AccessRight12());
+		Assert.True(session.Flag01());
+		Assert.False(session.Flag02());
+		Assert.False(session.Flag03());
 	}
 
 	[Fact]
@@ -63,9 +63,9 @@ public class ApiPartTests
 
 		UserSession session = LoadSession(folder, "svoboda", "pass");
 
-		Assert.Equal(S3AccessRightsStatus.FullAccess, session.AccessRight012());
+		Assert.Equal(S3AccessRightsStatus.FullAccess, session.AccessRight01());
 		Assert.Equal(S3AccessRightsStatus.FullAccess, session.ResolveAccessRight("PR_ANY"));
-		Assert.True(session.Flag022());
+		Assert.True(session.Flag02());
 		Assert.True(session.ResolveFlag("PR_ANY"));
 		Assert.True(session.MatchesRightValue("anything"));
 	}
@@ -75,7 +75,7 @@ public class ApiPartTests
 	{
 		UserSession session = LoadSession(SampleData.NewFolder(), "novak", "secret");
 
-		Assert.True(session.Flag022());
+		Assert.True(session.Flag02());
 		Assert.True(session.MatchesRightValue("bc"));
 		Assert.True(session.MatchesRightValue("A"));
 		Assert.False(session.MatchesRightValue("B"));
