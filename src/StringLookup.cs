@@ -9,9 +9,4 @@ internal static class StringLookup {
         // the key's own text.
         return stringKey.ToString(CultureInfo.InvariantCulture);
     }
-
-    public static string cp(int stringKey) {
-        // same lookup, under the name the user session calls.
-        return Get(stringKey);
-    }
 }

@@ -875,9 +875,9 @@ internal sealed class UserSession
         SetAccessRight14(ResolveAccessRight("PR_FORMENUVYKAZ"));
         SetAccessRight15(ResolveAccessRight("PR_FORMENUFORMY"));
         SetAccessRight16(ResolveAccessRight("PR_M4_UZIVATEL"));
-        // The name comes from StringLookup.cp instead of a literal. ResolveAccessRight lowercases
+        // The name comes from StringLookup instead of a literal. ResolveAccessRight lowercases
         // it like the others.
-        SetAccessRight17(ResolveAccessRight(StringLookup.cp(-2067584965)));
+        SetAccessRight17(ResolveAccessRight(StringLookup.Get(-2067584965)));
         SetAccessRight18(ResolveAccessRight("PR_FAKTURY"));
         SetAccessRight19(ResolveAccessRight("PR_VYDEJKY"));
         SetAccessRight20(ResolveAccessRight("PR_KNIHA"));
