@@ -974,7 +974,7 @@ internal sealed class UserSession
         // Both sides are wrapped in pipes so only a whole list item matches, and uppercased so the
         // match ignores case. Example: the list "A|BC" becomes "|A|BC|". The value "bc" becomes
         // "|BC|" and matches, while "B" becomes "|B|" and does not. The value must not be null.
-        if (string.Format("|{0}|", (object)(rs)).ToUpper().Contains(string.Format("|{0}|", (object)(value.ToUpper()))))
+        if (string.Format("|{0}|", rs).ToUpper().Contains(string.Format("|{0}|", value.ToUpper())))
         {
             rb = true;
             return rb;
