@@ -68,12 +68,12 @@ internal sealed class RecordStore
 	/// The app-id used as an additional filter on all read/write operations when it is not zero.
 	/// </summary>
 	private int _mAppId;
-	public int GetOwnerId()
+	public int GetAppId()
 	{
 		return _mAppId;
 	}
 
-	public void SetOwnerId(int paAppId)
+	public void SetAppId(int paAppId)
 	{
 		_mAppId = paAppId;
 	}
@@ -88,7 +88,7 @@ internal sealed class RecordStore
 	{
 		SetDatabase(paDB);
 		SetTableName(paTableName);
-		SetOwnerId(paAppId);
+		SetAppId(paAppId);
 
 		mWhat = new MonS3API.MonS3APIDataWhatList();
 		mWhat.AddAll();
@@ -116,9 +116,9 @@ internal sealed class RecordStore
 		// added and rows of every app id match.
 		mWhere.AddWhere("CONFIG_MODULE", MonS3APIDataWhereOperator.Equal, MonS3APIValue.CreateString(paModule));
 		mWhere.AddWhere("CONFIG_PROPERTYNAME", MonS3APIDataWhereOperator.Equal, MonS3APIValue.CreateString(paPropertyName));
-		if (GetOwnerId() != 0)
+		if (GetAppId() != 0)
 		{
-			mWhere.AddWhere("CONFIG_APPID", MonS3APIDataWhereOperator.Equal, MonS3APIValue.CreateInt(GetOwnerId()));
+			mWhere.AddWhere("CONFIG_APPID", MonS3APIDataWhereOperator.Equal, MonS3APIValue.CreateInt(GetAppId()));
 		}
 		// read
 		var lvRows = GetDatabase().GetRows(
@@ -216,9 +216,9 @@ internal sealed class RecordStore
 			mWhere.Clear();
 			mWhere.AddWhere("CONFIG_MODULE", MonS3APIDataWhereOperator.Equal, MonS3APIValue.CreateString(paModule));
 			mWhere.AddWhere("CONFIG_PROPERTYNAME", MonS3APIDataWhereOperator.Equal, MonS3APIValue.CreateString(paPropertyName));
-			if (GetOwnerId() != 0)
+			if (GetAppId() != 0)
 			{
-				mWhere.AddWhere("CONFIG_APPID", MonS3APIDataWhereOperator.Equal, MonS3APIValue.CreateInt(GetOwnerId()));
+				mWhere.AddWhere("CONFIG_APPID", MonS3APIDataWhereOperator.Equal, MonS3APIValue.CreateInt(GetAppId()));
 			}
 
 			// check if it exists
@@ -244,9 +244,9 @@ internal sealed class RecordStore
 				mValue.AddValue("CONFIG_PROPERTYVALUE", MonS3APIValue.CreateString(paValue));
 				// With a zero owner id the app id column is left out of the insert, matching the
 				// unfiltered lookup.
-				if (GetOwnerId() != 0)
+				if (GetAppId() != 0)
 				{
-					mValue.AddValue("CONFIG_APPID", MonS3APIValue.CreateInt(GetOwnerId()));
+					mValue.AddValue("CONFIG_APPID", MonS3APIValue.CreateInt(GetAppId()));
 				}
 				// add
 				GetDatabase().AddRow(
