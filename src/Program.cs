@@ -305,7 +305,7 @@ internal sealed class DataTableExporter
 		SetFilePath(paFilename);
 
 		// Initialize our StringBuilder to build up all the lines which make up our CSV file.
-		OliStr = new System.Text.StringBuilder();
+		mCsvText = new System.Text.StringBuilder();
 	}
 
 	/// <summary>
@@ -375,7 +375,7 @@ internal sealed class DataTableExporter
 	/// <summary>
 	/// A StringBuilder for our CSV file.
 	/// </summary>
-	StringBuilder OliStr;
+	StringBuilder mCsvText;
 
 	/// <summary>
 	/// Saves the buffer to disk using code page 1250.
@@ -387,7 +387,7 @@ internal sealed class DataTableExporter
 		{
 			// This overwrites any existing file. Characters that code page 1250 cannot represent
 			// are not kept as written.
-			File.WriteAllText(GetFilePath(), OliStr.ToString(), Encoding.GetEncoding(1250));
+			File.WriteAllText(GetFilePath(), mCsvText.ToString(), Encoding.GetEncoding(1250));
 		}
 		catch (Exception e)
 		{
@@ -413,7 +413,7 @@ internal sealed class DataTableExporter
 				// a trailing comma. The header does the same, which keeps the field counts equal.
 				str += String.Format(@"""{0}"",", GetStr(r, c));
 			}
-			OliStr.AppendLine(str);
+			mCsvText.AppendLine(str);
 		}
 		return true;
 	}
@@ -477,7 +477,7 @@ internal sealed class DataTableExporter
 		{
 			str += String.Format(@"""{0}"",", c.ColumnName);
 		}
-		OliStr.AppendLine(str);
+		mCsvText.AppendLine(str);
 		return true;
 	}
 }
