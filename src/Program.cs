@@ -1,26 +1,11 @@
 using System;
 using System.Text;
-using System.Linq;
 using System.Windows.Forms;
-using MonMonLib;
-using MonLCS3;
-using Lcs3;
 using System.Data;
-using System.Data.OleDb;
-using System.Data.SqlClient;
 using System.Globalization;
-using Monwin32;
-using MonS3;
-using MonMonDB;
 using MonSqlServer;
-using MonPostgreSql;
 using MonS3API;
-using MonLinks;
-using MonLinksDB;
-using MonLinksMem;
 using System.IO;
-
-using static MonS3API.MonS3APIWork;
 
 internal sealed class RecordStore
 {

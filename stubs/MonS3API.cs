@@ -9,10 +9,6 @@ using Microsoft.Data.Sqlite;
 
 namespace MonS3API
 {
-	public static class MonS3APIWork
-	{
-	}
-
 	public sealed class MonS3APIException : Exception
 	{
 		public MonS3APIException(string message) : base(message)
@@ -529,15 +525,3 @@ namespace MonSqlServer
 		public const string SQL_FALSE = "0";
 	}
 }
-
-// namespaces of the API that hold nothing this program calls.
-namespace MonMonLib { }
-namespace MonLCS3 { }
-namespace Lcs3 { }
-namespace Monwin32 { }
-namespace MonS3 { }
-namespace MonMonDB { }
-namespace MonPostgreSql { }
-namespace MonLinks { }
-namespace MonLinksDB { }
-namespace MonLinksMem { }
