@@ -478,7 +478,6 @@ internal static class Program
 		Application.EnableVisualStyles();
 		// This has to be called before any window is created.
 		Application.SetCompatibleTextRenderingDefault(false);
-		AppContext _Context = new AppContext();
-		Application.Run(new MainForm(_Context));
+		Application.Run(new MainForm(new AppContext()));
 	}
 }

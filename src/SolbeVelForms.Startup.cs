@@ -42,9 +42,6 @@ internal sealed class MainForm : Form {
         // login to our database.
         bool functionReturnValue = false;
 
-        // intialize startup state.
-        functionReturnValue = false;
-
         // connect to Money.S3.
         if (!this.BaseApplication.ConnectToMoneyS3(this.Handle)) return functionReturnValue;
 
@@ -78,10 +75,8 @@ internal sealed class MainForm : Form {
         } catch { }
 
         // get rid of any export files.
-        string fileTemp = string.Empty;
         // Each delete swallows its own failure, so one locked file does not stop the others.
-        foreach (string fileTemp_loopVariable in this.BaseApplication.ExportFiles()) {
-            fileTemp = fileTemp_loopVariable;
+        foreach (string fileTemp in this.BaseApplication.ExportFiles()) {
             // get rid of an export file.
             try {
                 System.IO.File.Delete(fileTemp);
@@ -223,8 +218,7 @@ internal sealed class MainForm : Form {
         agendaFilters[6] = string.Format(StringLookup.Get(-2067586191), AgendaData.FilterBuilder.FormatDate(minDate));
 
         // look at Money Agenda.
-        MonS3API.MonS3APIDataSelectResult logDBResults = null;
-        logDBResults = AgendaData.Select(this.BaseApplication.DataStore().Agenda(), StringLookup.Get(-2067586057), AgendaData.FilterBuilder.Combine(agendaFilters), null, null, 0, -1);
+        MonS3API.MonS3APIDataSelectResult logDBResults = AgendaData.Select(this.BaseApplication.DataStore().Agenda(), StringLookup.Get(-2067586057), AgendaData.FilterBuilder.Combine(agendaFilters), null, null, 0, -1);
         if (logDBResults != null) {
             // A non-null result is read before Next is called. A null result leaves the table
             // empty, and an empty file is still exported.
